@@ -61,9 +61,7 @@ public class EnemyAttack : MonoBehaviour
                 stopSound();
             }
 
-            // Continued contact divides the cooldown by a literal 1.5, not by stayModifier, so
-            // with the defaults it repeats every 1 second.
-            if(Time.time >= lastAttackTime + attackCooldown / 1.5f)
+            if(Time.time >= lastAttackTime + attackCooldown / stayModifier)
             {
                 dealDamage(other.gameObject);
             }

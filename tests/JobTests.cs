@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -33,6 +34,12 @@ public class JobTests
     }
 
     static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
+
+    static int Count(string name) => Engine.Print().Split('\n').Count(line => line.StartsWith(name + " ["));
+
+    static void Near(Vector3 expected, Vector3 actual, float within = 0.05f) => Assert.True(Vector3.Distance(expected, actual) <= within, $"{actual} is not near {expected}");
+
+    static GameObject Spawn(Vector3 position) => UnityEngine.Object.Instantiate(Get<SpawnPrefab>("Spawner").prefab, position, Quaternion.identity);
 
     [Fact]
     public void MouseLookTurnsTheCameraWithPitchClampedAndFollowsThePlayer()
@@ -117,5 +124,159 @@ public class JobTests
         Play("1");
         Get<HealthBarHandler>("HealthBar").UpdateHealthBar(40);
         Assert.Equal(40, Get<Slider>("HealthBar").value);
+    }
+
+    [Fact]
+    public void WalkingFollowsTheCameraSprintDoublesAndAFallRespawns()
+    {
+        Rigidbody body = Get<Rigidbody>("Player");
+        Play("Mouse X=9\n100 Vertical=1");
+        Near(new Vector3(6, 0, 0), body.linearVelocity);
+        Assert.True(body.position.x > 3);
+        Play("5 Vertical=1, LeftShift");
+        Near(new Vector3(12, 0, 0), body.linearVelocity);
+
+        body.position = new Vector3(5, -11, 5);
+        Play("3");
+        Near(new Vector3(0, 1, 0), body.position);
+    }
+
+    [Fact]
+    public void TwoJumpsInTheAirAndANewTouchOfGroundRestoresThem()
+    {
+        Rigidbody body = Get<Rigidbody>("Player");
+        Play("10\nSpace\n30\nSpace\n60");
+        Assert.True(body.position.y > 3);
+        Assert.Contains("PlayerJump: jumps=0.00", Engine.Print());
+        Play("Space\n5");
+        Assert.True(body.linearVelocity.y < 2);
+        Play("300\nSpace\n10");
+        Assert.True(body.linearVelocity.y > 3);
+    }
+
+    [Fact]
+    public void BulletsFireOnceASemiPressWhileHeldOnAutoAndThreeInABurst()
+    {
+        Image cooldown = Get<Image>("Cooldown");
+        Play("Mouse X=9\n60\n30 Fire1");
+        Assert.Equal(1, Count("Bullet(Clone)"));
+        Near(new Vector3(20, 0, 0), Get<Rigidbody>("Bullet(Clone)").linearVelocity);
+        Assert.Equal(Color.red, cooldown.color);
+        Play("20");
+        Assert.Equal(Color.green, cooldown.color);
+
+        Play("Y\n1\n144 Fire1");
+        Assert.Equal(5, Count("Bullet(Clone)"));
+        Play("Y\n80\nFire1\n30");
+        Assert.Equal(8, Count("Bullet(Clone)"));
+    }
+
+    [Fact]
+    public void LaserDamagesAHealthAndDrawsALineThatFadesAndGoes()
+    {
+        Play("Mouse2\n60\nFire1");
+        Assert.Equal(90, Get<Health>("Dummy").cHealth);
+        LineRenderer line = Get<LineRenderer>("Laser(Clone)");
+        Assert.Equal(new[] { new Vector3(0, 1, 1), new Vector3(0, 1, 9.5f) }, line.positions);
+        Play("20");
+        Assert.InRange(line.startColor.a, 0.01f, 0.99f);
+        Assert.Equal(line.startColor.a, line.endColor.a);
+        Play("30");
+        Assert.Null(Engine.Find("Laser(Clone)"));
+    }
+
+    [Fact]
+    public void BulletHittingAHealthDealsTenAndGoesAndOneHittingABodyStops()
+    {
+        Play("60\nFire1\n60");
+        Assert.Equal(90, Get<Health>("Dummy").cHealth);
+        Assert.Equal(0, Count("Bullet(Clone)"));
+
+        Play("Mouse X=-4.5\n60\nFire1\n60");
+        Assert.Equal(1, Count("Bullet(Clone)"));
+        Assert.Equal(Vector3.zero, Get<Rigidbody>("Bullet(Clone)").linearVelocity);
+        Assert.Equal(Vector3.zero, Get<Rigidbody>("Miku").linearVelocity);
+    }
+
+    [Fact]
+    public void EnemyHealthFallsWithDamageAndAtZeroTheEnemyIsGone()
+    {
+        Get<PlayerShoot>("Player").damage = 100;
+        Play("Mouse2\n60\nFire1");
+        Assert.Null(Engine.Find("Dummy"));
+    }
+
+    [Fact]
+    public void DummyAtATenthOfItsHealthLeavesACopyNearbyAndDies()
+    {
+        Get<PlayerShoot>("Player").damage = 80;
+        Play("Mouse2\n60\nFire1\n1");
+        Assert.Equal(20, Get<Health>("Dummy").cHealth);
+        Get<PlayerShoot>("Player").damage = 10;
+        Play("60\nFire1\n1");
+        Assert.Null(Engine.Find("Dummy"));
+        Vector3 offset = Engine.Find("Dummy(Clone)").transform.position - new Vector3(0, 1, 10);
+        Assert.True(Math.Abs(offset.x) <= 5 && offset.y == 0 && Math.Abs(offset.z) <= 5, offset.ToString());
+        Assert.Equal(100, Get<Health>("Dummy(Clone)").cHealth);
+    }
+
+    [Fact]
+    public void BiteDealsDamageOncePerCooldownAndSoonerWhileContactLasts()
+    {
+        HealthPlayer health = Get<HealthPlayer>("Player");
+        Play("220");
+        EnemyAttack attack = Spawn(new Vector3(1, 1, 0)).GetComponent<EnemyAttack>();
+        Play("5");
+        Assert.Equal(90, health.cHealth);
+        Assert.True(attack.hitSound.isPlaying);
+        Play("130");
+        Assert.Equal(90, health.cHealth);
+        Play("20");
+        Assert.Equal(80, health.cHealth);
+
+        attack.stayModifier = 3;
+        Play("80");
+        Assert.Equal(70, health.cHealth);
+    }
+
+    [Fact]
+    public void PlayerDeathShowsTheDeathScreenOnce()
+    {
+        HealthPlayer health = Get<HealthPlayer>("Player");
+        GameObject deathScreen = Engine.Find("DeathScreen");
+        Play("220");
+        health.cHealth = 10;
+        Spawn(new Vector3(1, 1, 0));
+        Play("5");
+        Assert.True(health.IsDead());
+        Assert.True(deathScreen.activeSelf);
+        deathScreen.SetActive(false);
+        Play("300");
+        Assert.True(health.cHealth < 0);
+        Assert.False(deathScreen.activeSelf);
+    }
+
+    [Fact]
+    public void TouchingThePortalMovesThePlayerToItsTarget()
+    {
+        Play("250 Horizontal=-1");
+        Vector3 position = Get<Rigidbody>("Player").position;
+        Assert.Equal(-8, position.z, 2);
+        Assert.True(position.x > -9);
+    }
+
+    [Fact]
+    public void LookingAtMikuPicksItUpWithEAndEPutsItDownAhead()
+    {
+        GameObject miku = Engine.Find("Miku");
+        Play("Mouse X=-4.5\n60\nE\n10");
+        Near(new Vector3(0, -9, 0), miku.transform.position);
+        Assert.False(Get<SkinnedMeshRenderer>("Mesh").enabled);
+        Assert.True(Engine.Find("PickUpIndicator").activeSelf);
+
+        Play("E\n60");
+        Near(new Vector3(-1.41f, 1, 1.41f), miku.transform.position);
+        Assert.True(Get<SkinnedMeshRenderer>("Mesh").enabled);
+        Assert.False(Engine.Find("PickUpIndicator").activeSelf);
     }
 }
