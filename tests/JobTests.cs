@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -38,6 +40,8 @@ public class JobTests
     static int Count(string name) => Engine.Print().Split('\n').Count(line => line.StartsWith(name + " ["));
 
     static void Near(Vector3 expected, Vector3 actual, float within = 0.05f) => Assert.True(Vector3.Distance(expected, actual) <= within, $"{actual} is not near {expected}");
+
+    static float Number(Group group) => float.Parse(group.Value, CultureInfo.InvariantCulture);
 
     static GameObject Spawn(Vector3 position) => UnityEngine.Object.Instantiate(Get<SpawnPrefab>("Spawner").prefab, position, Quaternion.identity);
 
@@ -176,6 +180,7 @@ public class JobTests
     {
         Play("Mouse2\n60\nFire1");
         Assert.Equal(90, Get<Health>("Dummy").cHealth);
+        Assert.True(Get<Health>("Dummy").hitSound.isPlaying);
         LineRenderer line = Get<LineRenderer>("Laser(Clone)");
         Assert.Equal(new[] { new Vector3(0, 1, 1), new Vector3(0, 1, 9.5f) }, line.positions);
         Play("20");
@@ -204,6 +209,10 @@ public class JobTests
         Get<PlayerShoot>("Player").damage = 100;
         Play("Mouse2\n60\nFire1");
         Assert.Null(Engine.Find("Dummy"));
+        AudioSource oneShot = Get<AudioSource>("One shot audio");
+        Assert.Equal(new Vector3(0, 1, 10), oneShot.transform.position);
+        Assert.Equal("virus death", oneShot.clip.name);
+        Assert.True(oneShot.isPlaying);
     }
 
     [Fact]
@@ -250,6 +259,7 @@ public class JobTests
         Play("5");
         Assert.True(health.IsDead());
         Assert.True(deathScreen.activeSelf);
+        Assert.True(health.deathSound.isPlaying);
         deathScreen.SetActive(false);
         Play("300");
         Assert.True(health.cHealth < 0);
@@ -278,5 +288,71 @@ public class JobTests
         Near(new Vector3(-1.41f, 1, 1.41f), miku.transform.position);
         Assert.True(Get<SkinnedMeshRenderer>("Mesh").enabled);
         Assert.False(Engine.Find("PickUpIndicator").activeSelf);
+    }
+
+    [Fact]
+    public void SpawnedVirusClosesInOnThePlayerAndBites()
+    {
+        GameObject virus = Spawn(new Vector3(6, 1.5f, 6));
+        Play("400");
+        Assert.True(Vector3.Distance(virus.transform.position, Get<Rigidbody>("Player").position) < 2);
+        Assert.Equal(90, Get<HealthPlayer>("Player").cHealth);
+    }
+
+    [Fact]
+    public void SpawnedVirusesGetSpeedsFromOneToTwelveAndAccelerationsFromOneToSix()
+    {
+        Get<SpawnPrefab>("Spawner").cooldown = 0.1f;
+        Play("60\n130 Horizontal=1\n100");
+        MatchCollection stats = Regex.Matches(Engine.Print(), @", speed=([\d.]+), acceleration=([\d.]+)");
+        Assert.True(stats.Count >= 3);
+        foreach (Match match in stats)
+        {
+            Assert.InRange(Number(match.Groups[1]), 1, 12);
+            Assert.InRange(Number(match.Groups[2]), 1, 6);
+        }
+    }
+
+    [Fact]
+    public void SpawnerPlacesAVirusOnTopOfItsBoxEachCooldownOnlyWhileThePlayerIsInRange()
+    {
+        Play("400");
+        Assert.Equal(0, Count("Virus(Clone)"));
+        Play("130 Horizontal=1\n230");
+        Assert.Equal(0, Count("Virus(Clone)"));
+        Play("20");
+        Assert.Equal(1, Count("Virus(Clone)"));
+        Match at = Regex.Match(Engine.Print(), @"spawnPosition=\(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
+        Assert.InRange(Number(at.Groups[1]), 9, 15);
+        Assert.Equal("1.50", at.Groups[2].Value);
+        Assert.InRange(Number(at.Groups[3]), -3, 3);
+    }
+
+    [Fact]
+    public void SpeakerPlaysWithinFifteenUnitsAndStopsOutside()
+    {
+        AudioSource speaker = Get<AudioSource>("Speaker");
+        Play("60");
+        Assert.False(speaker.isPlaying);
+        Play("250 Horizontal=-1");
+        Assert.True(speaker.isPlaying);
+        Play("150 Vertical=1");
+        Assert.False(speaker.isPlaying);
+    }
+
+    [Fact]
+    public void JukeboxPlaysAPlaylistClipInRangeAndLogsAMissingFolder()
+    {
+        AudioSource jukebox = Get<AudioSource>("Jukebox");
+        Play("1");
+        Assert.True(jukebox.isPlaying);
+        Assert.Contains(jukebox.clip.name, new[] { "Silence 1", "Silence 2" });
+        Play("150 Vertical=-1");
+        Assert.False(jukebox.isPlaying);
+
+        Scene.Build();
+        Get<PlayPlaylistInRange>("Jukebox").folderName = "Missing";
+        Assert.Contains("[frame 1] error: No audio clips found in the folder Missing!", Play("1"));
+        Assert.False(Get<AudioSource>("Jukebox").isPlaying);
     }
 }

@@ -19,8 +19,14 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
 
+        /// <summary>Leaves an object "One shot audio" at the point, playing the clip.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
+            GameObject oneShot = new GameObject("One shot audio");
+            oneShot.transform.position = position;
+            AudioSource source = oneShot.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
         }
     }
 
@@ -30,7 +36,14 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static T[] LoadAll<T>(string path) where T : Object, new() => new T[0];
+        /// <summary>One asset per file in Resources/path beside the program, named by the file; none when the folder is missing.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object, new()
+        {
+            string folder = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            return Directory.Exists(folder)
+                ? Directory.GetFiles(folder).OrderBy(file => file).Select(file => new T { name = Path.GetFileNameWithoutExtension(file) }).ToArray()
+                : new T[0];
+        }
     }
 
     public class Light : Component
@@ -63,11 +76,33 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
+    /// <summary>Moves its object straight toward the destination in x and z; there is no path finding.</summary>
     public class NavMeshAgent : Component
     {
-        public Vector3 destination { get; set; }
+        Vector3 target;
+        bool going;
+        float currentSpeed;
+
+        public Vector3 destination { get => target; set { target = value; going = true; } }
         public float speed { get; set; } = 3.5f;
         public float acceleration { get; set; } = 8;
+
+        /// <summary>Speeds up by acceleration per second up to speed, and stops on arrival.</summary>
+        internal void Move(float seconds)
+        {
+            Vector3 position = transform.position, way = new Vector3(target.x - position.x, 0, target.z - position.z);
+            currentSpeed = going ? Math.Min(speed, currentSpeed + acceleration * seconds) : 0;
+            if (way.magnitude <= currentSpeed * seconds)
+            {
+                transform.position = new Vector3(target.x, position.y, target.z);
+                going = false;
+                currentSpeed = 0;
+            }
+            else
+            {
+                transform.position = position + way.normalized * (currentSpeed * seconds);
+            }
+        }
     }
 }
 

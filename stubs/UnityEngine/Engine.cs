@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using UnityEngine.AI;
 using static System.FormattableString;
 
 namespace UnityEngine
@@ -55,7 +56,7 @@ namespace UnityEngine
             time += Time.deltaTime;
             Time.time = (float)time;
             Input.Next(held, axes);
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
             {
                 if (behaviour.gameObject.activeInHierarchy && started.Add(behaviour))
                 {
@@ -69,6 +70,10 @@ namespace UnityEngine
                 Physics.Step();
             }
             Broadcast("Update");
+            foreach (NavMeshAgent agent in Live<NavMeshAgent>())
+            {
+                agent.Move(Time.deltaTime);
+            }
             foreach (Routine routine in routines.ToList())
             {
                 if (routine.owner.gameObject.destroyed)
@@ -87,11 +92,11 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Behaviours() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         static void Broadcast(string message)
         {
-            foreach (MonoBehaviour behaviour in Behaviours())
+            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
             {
                 if (started.Contains(behaviour) && behaviour.gameObject.activeInHierarchy)
                 {

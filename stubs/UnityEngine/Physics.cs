@@ -47,8 +47,6 @@ namespace UnityEngine
         internal const double step = 0.02;
         internal static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-        static List<T> Live<T>() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
-
         static float Half(Collider box, int axis) => box.transform.localScale[axis] / 2;
 
         /// <summary>How far apart two boxes are along an axis; below zero where they overlap.</summary>
@@ -62,7 +60,7 @@ namespace UnityEngine
         internal static void Step()
         {
             float seconds = (float)step;
-            foreach (Rigidbody body in Live<Rigidbody>())
+            foreach (Rigidbody body in Engine.Live<Rigidbody>())
             {
                 if (body.useGravity)
                 {
@@ -70,7 +68,7 @@ namespace UnityEngine
                 }
                 body.position += body.linearVelocity * seconds;
             }
-            List<Collider> colliders = Live<Collider>();
+            List<Collider> colliders = Engine.Live<Collider>();
             foreach (Collider moving in colliders.Where(c => c.GetComponent<Rigidbody>() != null))
             {
                 foreach (Collider still in colliders.Where(c => c.GetComponent<Rigidbody>() == null))
@@ -144,7 +142,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            foreach (Collider box in Live<Collider>())
+            foreach (Collider box in Engine.Live<Collider>())
             {
                 float enter = 0, exit = float.MaxValue;
                 bool inside = true;
@@ -170,7 +168,7 @@ namespace UnityEngine
         }
 
         /// <summary>Whether any active collider box lies within radius of the point.</summary>
-        public static bool CheckSphere(Vector3 position, float radius) => Live<Collider>().Any(box =>
+        public static bool CheckSphere(Vector3 position, float radius) => Engine.Live<Collider>().Any(box =>
             Enumerable.Range(0, 3).Sum(i => Math.Pow(Math.Max(0, Math.Abs(position[i] - box.transform.position[i]) - Half(box, i)), 2)) <= radius * radius);
     }
 
