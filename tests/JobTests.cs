@@ -71,6 +71,14 @@ public class JobTests
     }
 
     [Fact]
+    public void AnInvalidFiringKeyBindWarnsAndFallsBackToY()
+    {
+        Get<FiringMode>("Player").keyBind = "Nope";
+        Assert.Contains("[frame 1] warning: Invalid key bind 'Nope'. Defaulting to 'Y'.", Play("1\nY"));
+        Assert.Equal(FireMode.Auto, Get<FiringMode>("Player").GetFireMode());
+    }
+
+    [Fact]
     public void MiddleMouseButtonTogglesBulletAndLaser()
     {
         Assert.Contains("bulletType=Laser", Play("Mouse2\n3 Mouse2"));
@@ -188,6 +196,13 @@ public class JobTests
         Assert.Equal(line.startColor.a, line.endColor.a);
         Play("30");
         Assert.Null(Engine.Find("Laser(Clone)"));
+    }
+
+    [Fact]
+    public void LaserThatMissesIsDrawnToFullRange()
+    {
+        Play("Mouse X=9\n60\nMouse2\n1\nFire1");
+        Near(new Vector3(50, 1, 0), Get<LineRenderer>("Laser(Clone)").positions[1]);
     }
 
     [Fact]

@@ -234,7 +234,7 @@ namespace UnityEngine
                     if (value is System.IConvertible || value is Vector3 || value is Color)
                     {
                         string name = field.Name.Replace("<", "").Replace(">k__BackingField", "");
-                        yield return name + "=" + (value is float || value is double ? Invariant($"{value:F2}") : Invariant($"{value}").Replace("\n", "\\n"));
+                        yield return name + "=" + (value is System.IFormattable && !(value is System.Enum) ? Invariant($"{value:F2}") : Invariant($"{value}").Replace("\n", "\\n"));
                     }
                 }
             }
