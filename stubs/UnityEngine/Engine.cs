@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static int frame { get; private set; }
 
-        /// <summary>Empties the scene and sets time, input and display back to their start.</summary>
+        /// <summary>Empties the scene and sets time, input, the target frame rate and the cursor back to their start.</summary>
         public static void Reset()
         {
             objects.Clear();
