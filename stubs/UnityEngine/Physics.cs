@@ -69,9 +69,10 @@ namespace UnityEngine
                 body.position += body.linearVelocity * seconds;
             }
             List<Collider> colliders = Engine.Live<Collider>();
-            foreach (Collider moving in colliders.Where(c => c.GetComponent<Rigidbody>() != null))
+            HashSet<Collider> withBody = colliders.Where(c => c.GetComponent<Rigidbody>() != null).ToHashSet();
+            foreach (Collider moving in withBody)
             {
-                foreach (Collider still in colliders.Where(c => c.GetComponent<Rigidbody>() == null))
+                foreach (Collider still in colliders.Where(c => !withBody.Contains(c)))
                 {
                     PushOut(moving, still);
                 }
@@ -82,7 +83,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if ((a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null) && Enumerable.Range(0, 3).All(axis => Gap(a, b, axis) <= 0.01f))
+                    if ((withBody.Contains(a) || withBody.Contains(b)) && Enumerable.Range(0, 3).All(axis => Gap(a, b, axis) <= 0.01f))
                     {
                         touching.Add((a, b));
                         string message = contacts.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
