@@ -72,7 +72,9 @@ public static class Scene
         Rigidbody bulletBody = bullet.AddComponent<Rigidbody>();
         bulletBody.useGravity = false;
         bullet.AddComponent<Projectile>().rb = bulletBody;
-        bullet.AddComponent<ProjData>();
+        ProjData data = bullet.AddComponent<ProjData>();
+        data.dmg = 10;
+        data.type = "Bullet";
         bullet.MakePrefab();
         GameObject laser = Make("Laser", Vector3.zero);
         laser.AddComponent<LineRenderer>();

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class ProjData : MonoBehaviour
 {
-    private int dmg;
-    private string type;
+    public int dmg;
+    public string type;
 
     /// <summary>
-    /// Unity does not use constructors for MonoBehaviour components, so dmg and type stay at their
-    /// defaults.
+    /// Unity does not use constructors for MonoBehaviour components: dmg and type are set on the
+    /// component (in the inspector or on the prefab) instead.
     /// </summary>
     public ProjData(int dmg, string type)
     {

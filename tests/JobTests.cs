@@ -208,7 +208,10 @@ public class JobTests
     [Fact]
     public void BulletHittingAHealthDealsTenAndGoesAndOneHittingABodyStops()
     {
-        Play("60\nFire1\n60");
+        Play("60\nFire1");
+        ProjData data = Get<ProjData>("Bullet(Clone)");
+        Assert.Equal((10, "Bullet"), (data.getDmg(), data.getType()));
+        Play("60");
         Assert.Equal(90, Get<Health>("Dummy").cHealth);
         Assert.Equal(0, Count("Bullet(Clone)"));
 
