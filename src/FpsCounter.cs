@@ -27,8 +27,7 @@ public class FpsCounter : MonoBehaviour
 
         lastFps.Enqueue(fps);
 
-        // Using >= keeps the queue at maxSize - 1 samples, so 99 with the default.
-        while(lastFps.Count >= maxSize)
+        while(lastFps.Count > maxSize)
         {
             lastFps.Dequeue();
         }
