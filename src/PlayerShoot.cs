@@ -71,13 +71,13 @@ public class PlayerShoot : MonoBehaviour
                     // Semi and Auto wait cd / 2 between shots; with cd = 0.55 that is 0.275 s.
                     if (Input.GetButtonDown("Fire1") && Time.time >= lastShotTime + cd / 2)
                     {
-                        FireBullet();
+                        FireLaser();
                     }
                     break;
                 case FireMode.Auto:
                     if (Input.GetButton("Fire1") && Time.time >= lastShotTime + cd / 2)
                     {
-                        FireBullet();
+                        FireLaser();
                     }
                     break;
                 case FireMode.Burst:
@@ -120,7 +120,7 @@ public class PlayerShoot : MonoBehaviour
         cdIndicator.color = Time.time >= lastShotTime + (currentFireMode == FireMode.Burst ? cd : cd / 2) ? Color.green : Color.red;
     }
 
-    private void FireBullet()
+    private void FireLaser()
     {
         // Perform a raycast in the forward direction of the object
         if (Physics.Raycast(camera.position, camera.forward, out RaycastHit hit, range, ~LayerMask.GetMask("Player")))
@@ -157,7 +157,7 @@ public class PlayerShoot : MonoBehaviour
             // shots.
             if (bulletType == BulletTypes.Laser)
             {
-                FireBullet();
+                FireLaser();
             } else if (bulletType == BulletTypes.Bullet) {
                 SpawnBullet();
             }
