@@ -13,20 +13,20 @@ public class Projectile : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        GameObject gameObject = collision.gameObject;
-        if ((collRb = gameObject.GetComponent<Rigidbody>()) != null)
+        GameObject collObj = collision.gameObject;
+        if ((collRb = collObj.GetComponent<Rigidbody>()) != null)
         {
             // Any Rigidbody that is hit, the player's included, loses its velocity.
             collRb.linearVelocity = Vector3.zero;
         }
-        if (gameObject.tag != "Player")
+        if (collObj.tag != "Player")
         {
-            if ((health = gameObject.GetComponent<Health>()) != null)
+            if ((health = collObj.GetComponent<Health>()) != null)
             {
                 health.TakeDamage(damage);
                 // The bullet is destroyed only when it hits something with Health; otherwise it
                 // stays, stopped.
-                Destroy(this.gameObject);
+                Destroy(gameObject);
             }
             rb.linearVelocity = Vector3.zero;
         }
